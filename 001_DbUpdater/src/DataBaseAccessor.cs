@@ -34,7 +34,6 @@ namespace DbUpdater
             {
                 m_conn.Open();
             }
-            command.Prepare();
             if (parameters != null)
             {
                 foreach (var parameter in parameters)
@@ -65,7 +64,6 @@ namespace DbUpdater
             {
                 m_conn.Open();
             }
-            command.Prepare();
             if (parameters != null)
             {
                 foreach (var parameter in parameters)

@@ -49,7 +49,6 @@ namespace BrateLio.Database
                                   " CLIENTE = @client, CORREO = @mail, FECHA_EXPIRACION = @expiration,"+
                                   " APP = @appName, VERSION = @appVersion, ULTIMO_ACCESO = SYSDATE() WHERE ID_LICENCIA = "+m_id;
             m_dataBase.Open();
-            command.Prepare();
             // The current machine name always overwrites the one stored by any earlier activation.
             m_dataBase.AddParameter(command, "@machineName", Environment.MachineName);
             m_dataBase.AddParameter(command, "@code", Code);
@@ -70,7 +69,6 @@ namespace BrateLio.Database
             command.CommandText = "insert into licencia (NOMBRE_PC, CADENA_LICENCIA,  CLIENTE, CORREO, FECHA_EXPIRACION, APP, VERSION, INTENTO, CANTIDAD, ULTIMO_ACCESO) " +
                                   "values(@machineName, @code, @client, @mail, @expiration, @appName, @appVersion, @accessCount, @quantity, SYSDATE());";
             m_dataBase.Open();
-            command.Prepare();
             m_dataBase.AddParameter(command, "@machineName", Environment.MachineName);
             m_dataBase.AddParameter(command, "@code", Code);
             m_dataBase.AddParameter(command, "@client", ClientName);
@@ -103,7 +101,6 @@ namespace BrateLio.Database
             command.CommandText = command.CommandText.Substring(0, command.CommandText.Length - 5) + ";";
 
             m_dataBase.Open();
-            command.Prepare();
             index = 0;
             // Enumerates the same dictionary again in the same order, so each @fieldN value
             // matches the column named in the first pass.

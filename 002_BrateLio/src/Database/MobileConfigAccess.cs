@@ -20,7 +20,6 @@ namespace BrateLio.Database
             // activated, 0 otherwise.
             command.CommandText = @"UPDATE mobile_config SET status = @status";
             m_dataBase.Open();
-            command.Prepare();
             m_dataBase.AddParameter(command, "@status", (IsActivated)?1:0);
             command.ExecuteNonQuery();
             m_dataBase.Close();
