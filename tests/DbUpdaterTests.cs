@@ -3,6 +3,7 @@ using System.Diagnostics;
 using System.Globalization;
 using System.IO;
 using System.Xml;
+using MySql.Data.MySqlClient;
 using Xunit;
 
 namespace Tests
@@ -67,6 +68,25 @@ namespace Tests
             Encrypt("a.dbup", "<updates>" + Logged("1.2.0.0") + "</updates>");
 
             Assert.Throws<CultureNotFoundException>(() => Programs.Run(DbUpdater, "-dir", m_dir, "-version", "2.0.0.0", "-lang", "no culture"));
+            Assert.Empty(Programs.Sql("SELECT entry FROM dbup_log"));
+        }
+
+        [Fact]
+        public void AFailingUpdateStopsTheRunWithItsError()
+        {
+            Encrypt("a.dbup", "<updates>" + Logged("1.2.0.0") + "<update><version>1.2.5.0</version><query>INSERT INTO no_table VALUES (1)</query></update>" + Logged("1.3.0.0") + "</updates>");
+
+            Assert.Throws<MySqlException>(() => Programs.Run(DbUpdater, "-dir", m_dir, "-version", "2.0.0.0", "-lang", "es-MX"));
+            Assert.Equal(new[] { "1.2.0.0 2.0.0.0 es-MX" }, Programs.Sql("SELECT entry FROM dbup_log"));
+        }
+
+        [Fact]
+        public void AFailingVersionQueryRunsNoUpdate()
+        {
+            Encrypt("version.dbquery", "<queries><query>SELECT v FROM no_table</query></queries>");
+            Encrypt("a.dbup", "<updates>" + Logged("1.0.0.0") + "</updates>");
+
+            Assert.Throws<MySqlException>(() => Programs.Run(DbUpdater, "-dir", m_dir, "-version", "2.0.0.0", "-lang", "es-MX"));
             Assert.Empty(Programs.Sql("SELECT entry FROM dbup_log"));
         }
 

@@ -47,6 +47,7 @@ namespace DbUpdater
             catch (Exception ex)
             {
                 Trace.TraceError(ex.Message);
+                throw;
             }
 
             return new Version("0.0.0.0");

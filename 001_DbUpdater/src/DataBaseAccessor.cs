@@ -48,7 +48,6 @@ namespace DbUpdater
             {
                 command.ExecuteNonQuery();
             }
-            catch (Exception) { }
             finally
             {
                 m_conn.Close();

@@ -140,12 +140,12 @@ namespace PrinterTask
         }
 
         /// <summary>
-        /// Recomputed from the raw arguments, so it is true whenever -create-task appears; Main
-        /// checks it after help and version.
+        /// Recomputed from the raw arguments, so it is true when the create branch was the one
+        /// parsed; Main checks it after help and version.
         /// </summary>
         public bool IsCreateTask
         {
-            get { return Contains("-create-task", m_args); }
+            get { return Contains("-create-task", m_args) && Contains("-command", m_args) && Contains("-server", m_args); }
         }
 
         /// <summary>

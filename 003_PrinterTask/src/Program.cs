@@ -10,8 +10,8 @@ namespace PrinterTask
         static void Main(string[] args)
         {
 
-            // Any exception from parsing or from an action is swallowed and answered with the help
-            // text only.
+            // Any exception from parsing or from an action is answered with its message, the help
+            // text and exit code 1.
             try
             {
                 TaskHelper taskHelper = new TaskHelper();
@@ -56,9 +56,11 @@ namespace PrinterTask
                     CommandLine.PrintHelp(Console.Out);
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                Console.Error.WriteLine(ex.Message);
                 CommandLine.PrintHelp(Console.Out);
+                Environment.ExitCode = 1;
             }
         }
 
