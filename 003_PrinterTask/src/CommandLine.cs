@@ -36,6 +36,7 @@ namespace PrinterTask
             }
             else if (Contains("-create-task", args) && Contains("-command", args) && Contains("-server", args))
             {
+                IsCreateTask = true;
                 // Values are taken from the token after each switch; a switch at the end yields
                 // null.
                 this.Command = Read("-command", args);
@@ -140,12 +141,11 @@ namespace PrinterTask
         }
 
         /// <summary>
-        /// Recomputed from the raw arguments, so it is true when the create branch was the one
-        /// parsed; Main checks it after help and version.
+        /// Set when the create branch is the one parsed; Main checks it after help and version.
         /// </summary>
         public bool IsCreateTask
         {
-            get { return Contains("-create-task", m_args) && Contains("-command", m_args) && Contains("-server", m_args); }
+            get; private set;
         }
 
         /// <summary>
