@@ -14,7 +14,6 @@ namespace PrinterTask
             // text and exit code 1.
             try
             {
-                TaskHelper taskHelper = new TaskHelper();
                 CommandLine commandLine = new CommandLine(args);
                 if (commandLine.IsPrintVersion)
                 {
