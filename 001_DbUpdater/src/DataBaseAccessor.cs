@@ -20,9 +20,7 @@ namespace DbUpdater
         {
             // Server, port, credentials and database are fixed here; nothing on the command line
             // changes them.
-            String connString = "server=localhost;port=4444;uid=root;pwd=<password>;database=jclhotel;";
-
-            m_conn = new MySqlConnection(connString);
+            m_conn = new MySqlConnection("server=localhost;port=4444;uid=root;pwd=<password>;database=jclhotel;");
         }
 
         internal void ExcecuteNonQuery(string query, KeyValuePair<string, object>[] parameters)
