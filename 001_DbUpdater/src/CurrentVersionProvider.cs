@@ -32,10 +32,10 @@ namespace DbUpdater
 
                     output.Seek(0, SeekOrigin.Begin);
 
-                    var versions = XElement.Load(output, LoadOptions.None);
-                    foreach (var version in versions.Elements("query"))
+                    var queries = XElement.Load(output, LoadOptions.None);
+                    foreach (var query in queries.Elements("query"))
                     {
-                        var result = m_databaseAccessor.ExcecuteQuery(version.Value.Trim(), null);
+                        var result = m_databaseAccessor.ExcecuteQuery(query.Value.Trim(), null);
                         if (result != null)
                         {
                             return new Version(result.ToString().Trim());
